@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -58,7 +59,13 @@ public static class Example
 
 		GameObject controller = Create("GameController", "GameController", new Vector3(0, 0, 0));
 		controller.AddComponent<LastPlayerSighting>();
-		controller.AddComponent<WayPoints>();
+		WayPoints wayPoints = controller.AddComponent<WayPoints>();
+		// The inspector's arrays, which Unity serializes as empty ones, not null.
+		foreach (FieldInfo field in typeof(WayPoints).GetFields())
+		{
+			if (field.FieldType.IsArray)
+				field.SetValue(wayPoints, Array.CreateInstance(field.FieldType.GetElementType(), 0));
+		}
 		controller.AddComponent<GameControler>();
 	}
 
