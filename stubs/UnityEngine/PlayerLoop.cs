@@ -98,14 +98,22 @@ namespace UnityEngine
 					{
 						string message = s_touching.Contains((a, b)) ? "OnTriggerStay" : "OnTriggerEnter";
 						touching.Add((a, b));
-						foreach (MonoBehaviour behaviour in a.gameObject.m_components.FindAll(c => c is MonoBehaviour))
-							Invoke(behaviour, message, new object[] { b });
-						foreach (MonoBehaviour behaviour in b.gameObject.m_components.FindAll(c => c is MonoBehaviour))
-							Invoke(behaviour, message, new object[] { a });
+						SendTrigger(a.gameObject, message, b);
+						SendTrigger(b.gameObject, message, a);
 					}
 				}
 			}
 			s_touching = touching;
+		}
+
+		// A trigger message to every MonoBehaviour of one object, with the other object's collider.
+		private static void SendTrigger(GameObject gameObject, string message, Collider other)
+		{
+			foreach (Component component in gameObject.m_components)
+			{
+				if (component is MonoBehaviour)
+					Invoke((MonoBehaviour)component, message, new object[] { other });
+			}
 		}
 
 		// Calls a message method found by name, private ones included; one that throws is written out and the loop goes on.
