@@ -115,6 +115,12 @@ public class GameTests
 		Assert.Equal(5, second.Count);
 		Assert.NotSame(first[2], second[2]);
 
+		// A cheaper way to a segment already open replaces its cost: the path keeps off the dearer segment.
+		Start(".....", ".....", "...#.");
+		NodeAt(2, 0).m_additionalcost = 65;
+		NodeAt(1, 1).m_additionalcost = 15;
+		Assert.DoesNotContain(NodeAt(2, 0), FindPath(new Pathfinder(), 0, 0, 4, 2));
+
 		Start(".#.", ".#.");
 		Assert.Equal(new[] { NodeAt(2, 0) }, FindPath(new Pathfinder(), 0, 0, 2, 0));
 	}
@@ -163,6 +169,12 @@ public class GameTests
 		Assert.Equal(5, enemy.GetComponent<Seaker>().Path.Count);
 		Assert.InRange(enemy.transform.position.x, 10, 11);
 		Assert.Equal(0, enemy.transform.position.z);
+
+		// A target behind walls is a path of itself, which the enemy heads straight for.
+		Start("E#.P");
+		GridAt(2, 0).m_rateing = 5;
+		Run(1);
+		Assert.Equal(Segment(2, 0).transform.position, Find("Enemy").GetComponent<NavMeshAgent>().destination);
 	}
 
 	[Fact]

@@ -48,7 +48,7 @@ public class Pathfinder
 				if (newGValue < TestNode.m_gValue)
 				{
 					TestNode.parentNode = currentNode;
-					TestNode.m_gValue += newGValue;
+					TestNode.m_gValue = newGValue;
 					TestNode.CalculateF();
 				}
 			}
