@@ -212,7 +212,7 @@ public class Seaker : MonoBehaviour
 		finder.PathFind();
 		Path = finder.TraceBackPath();
 
-		if (target == start || Path.Count == 1)
+		if (Path.Count == 1)
 			moveIndex = 0;
 		else
 			moveIndex = 1;
