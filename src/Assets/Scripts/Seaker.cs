@@ -134,8 +134,8 @@ public class Seaker : MonoBehaviour
 
 	GameObject FindTargetSegment()
 	{
-		GameObject furthestSegment = null;
-		float furthestRateing = -1.0f;
+		GameObject highestRatedSegment = null;
+		float highestRateing = -1.0f;
 
 		for (int i = 0; i < grid.Length; i++)
 		{
@@ -145,28 +145,28 @@ public class Seaker : MonoBehaviour
 
 			if(checkingNode.walkable && !checkingNode.moveTarget)
 			{
-				if (furthestSegment == null)
+				if (highestRatedSegment == null)
 				{
-					furthestSegment = grid[i];
-					furthestRateing = checkingRateing;
+					highestRatedSegment = grid[i];
+					highestRateing = checkingRateing;
 				}
-				else if (furthestRateing < checkingRateing)
+				else if (highestRateing < checkingRateing)
 				{
-					furthestSegment = grid[i];
-					furthestRateing = checkingRateing;
+					highestRatedSegment = grid[i];
+					highestRateing = checkingRateing;
 				}
-				else if (furthestRateing == checkingRateing &&
+				else if (highestRateing == checkingRateing &&
 				         Vector3.Distance (transform.position, grid[i].transform.position) <
-				         Vector3.Distance (transform.position, furthestSegment.transform.position))
+				         Vector3.Distance (transform.position, highestRatedSegment.transform.position))
 				{
-					furthestSegment = grid[i];
-					furthestRateing = checkingRateing;
+					highestRatedSegment = grid[i];
+					highestRateing = checkingRateing;
 				}
 			}
 		}
 
-		furthestSegment.GetComponent<Node>().moveTarget = true;
-		return furthestSegment;
+		highestRatedSegment.GetComponent<Node>().moveTarget = true;
+		return highestRatedSegment;
 	}
 
 	GameObject FindRandomTarget()
