@@ -49,32 +49,32 @@ public class GameControler : MonoBehaviour
 
 	void CalculateOrder()
 	{
-		List<GameObject> ClosestObjects = new List<GameObject>();
+		List<GameObject> remainingAgents = new List<GameObject>();
 
 		for (int i = 0; i < AIAgents.Length; i++)
 		{
-			ClosestObjects.Add(AIAgents[i]);
+			remainingAgents.Add(AIAgents[i]);
 		}
 
-		GameObject closestObjects = null;
+		GameObject closestAgent = null;
 		List<GameObject> orderList = new List<GameObject>();
 
 		int infCount = 0;
 
 		while (orderList.Count < 9)
 		{
-			for (int i = 0; i < ClosestObjects.Count; i++)
+			for (int i = 0; i < remainingAgents.Count; i++)
 			{
-				if (closestObjects == null)
-					closestObjects = ClosestObjects[i];
+				if (closestAgent == null)
+					closestAgent = remainingAgents[i];
 
-				if (!orderList.Contains(ClosestObjects[i]) && Vector3.Distance(ClosestObjects[i].transform.position, lastPlayerSighting.position) < Vector3.Distance(closestObjects.transform.position, lastPlayerSighting.position))
-					closestObjects = ClosestObjects[i];
+				if (!orderList.Contains(remainingAgents[i]) && Vector3.Distance(remainingAgents[i].transform.position, lastPlayerSighting.position) < Vector3.Distance(closestAgent.transform.position, lastPlayerSighting.position))
+					closestAgent = remainingAgents[i];
 			}
 
-			orderList.Add(closestObjects);
-			ClosestObjects.Remove(closestObjects);
-			closestObjects = null;
+			orderList.Add(closestAgent);
+			remainingAgents.Remove(closestAgent);
+			closestAgent = null;
 			if (infCount > 15)
 			{
 				Debug.Log("Infinate loop detected");
