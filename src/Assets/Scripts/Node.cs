@@ -34,11 +34,11 @@ public class Node : MonoBehaviour
 		moveTarget = false;
 	}
 
-	bool CheckForWall(GameObject grid)
+	bool CheckForWall(GameObject segment)
 	{
 		for (int i = 0; i < walls.Length; i++)
 		{
-			if (walls[i].GetComponent<BoxCollider>().bounds.Contains(grid.transform.position + new Vector3(0, 1, 0)))
+			if (walls[i].GetComponent<BoxCollider>().bounds.Contains(segment.transform.position + new Vector3(0, 1, 0)))
 			{
 				return true;
 			}
