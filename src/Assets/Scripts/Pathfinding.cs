@@ -138,13 +138,13 @@ public class Pathfinder
 		for (int i = 0; i < open.Count; i++)
 		{
 			open[i].m_hValue = 0;
-			open[i].m_gValue = 10;
+			open[i].m_gValue = MovementCost;
 		}
 		
 		for (int i = 0; i < closed.Count; i++)
 		{
 			closed[i].m_hValue = 0;
-			closed[i].m_gValue = 10;
+			closed[i].m_gValue = MovementCost;
 		}
 	}
 
